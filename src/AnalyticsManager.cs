@@ -88,6 +88,8 @@ public class AnalyticsManager : MonoBehaviour
 
         // Until this is set, LogEventgeneric drops every event silently.
         setup = true;
+
+        ApplicationStart();
     }
 
     private void InitCallback()

@@ -65,6 +65,11 @@ public class LevelManager : MonoBehaviour
         PlayerPrefs.SetInt("allMoney", allMoney);
     }
 
+    private void OnApplicationQuit()
+    {
+        ApplicationQuit();
+    }
+
     /// <summary>
     /// Delayed by 0.33 s. The count and the win check happen only when AddCarrotsDelay runs.
     /// </summary>

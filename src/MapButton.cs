@@ -18,13 +18,13 @@ public class MapButton : MonoBehaviour
         text1 = GetComponent<Text>();
         text2 = text1.transform.GetChild(0).GetComponent<Text>();
 
-        // Build index plus one, zero-padded, so index 2 reads "Level 03".
+        // The build index, zero-padded, so index 2 reads "Level 02".
         if (HUDtype == Type.Next)
             text1.text = "Next";
         else if (HUDtype == Type.Previous)
             text1.text = "Previous";
         else if (HUDtype == Type.Title)
-            text1.text = "Level " + (SceneManager.GetActiveScene().buildIndex+1).ToString("00");
+            text1.text = "Level " + SceneManager.GetActiveScene().buildIndex.ToString("00");
 
         // The child text copies the parent text.
         text2.text = text1.text;

@@ -212,13 +212,14 @@ public class AvatarController : MonoBehaviour
             boostTime -= Time.deltaTime;
         }
 
+        inactivity += Time.deltaTime;
+
         if(Input.anyKey)
         {
             inactivity = 0;
         }
 
-        // Nothing in the shown code increases inactivity, so this branch only fires if something
-        // else sets it.
+        // 15 s without any key or pointer input puts the character back to waiting.
         if(inactivity > 15f)
         {
             waiting = true;
@@ -231,6 +232,8 @@ public class AvatarController : MonoBehaviour
 
     void Bounce(float amount)
     {
+        StopAllCoroutines();
+        StartCoroutine(BounceCoroutine(amount));
     }
 
     IEnumerator BounceCoroutine(float amount)

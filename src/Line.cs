@@ -83,7 +83,7 @@ public class Line : MonoBehaviour
         col.size = new Vector2(lrd.widthCurve.Evaluate(0f), diff.magnitude);
 
         r = go.AddComponent<Rigidbody2D>();
-        r.transform.eulerAngles = new Vector3(0, 0, -1f * Vector2.Angle(Mathf.Sin(diff.x) * (Vector2)diff, Vector2.up));
+        r.transform.eulerAngles = new Vector3(0, 0, -1f * Vector2.Angle(Mathf.Sign(diff.x) * (Vector2)diff, Vector2.up));
         r.bodyType = RigidbodyType2D.Dynamic;
         r.constraints = RigidbodyConstraints2D.FreezePositionX | RigidbodyConstraints2D.FreezePositionY | RigidbodyConstraints2D.FreezeRotation;
         go.transform.parent = transform;

@@ -246,9 +246,8 @@ public class Collectible : MonoBehaviour
                 point = (Vector2)transform.position + new Vector2(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f)) * Mathf.Min(explosionRadius, LevelManager.instance.playableArea.xMax - LevelManager.instance.playableArea.xMin);
             }
 
-            // Flight time uses the point's distance from the world origin, and arc height uses its
-            // distance from the box.
-            carrot.Jump(point, point.magnitude / jumpSpeed, Vector2.Distance(transform.position, point));
+            // Flight time and arc height both use the point's distance from the box.
+            carrot.Jump(point, Vector2.Distance(transform.position, point) / jumpSpeed, Vector2.Distance(transform.position, point));
         }
 
     }

@@ -21,6 +21,7 @@ public class CloudGenerator : MonoBehaviour
         clouds = new List<GameObject>();
 
         float initialDelay = Random.Range(0f, Random.Range(6f, 12f));
+        timer = Time.time + initialDelay;
     }
 
     void KillCloud(GameObject cloud)

@@ -66,22 +66,19 @@ public class CustomLine : MonoBehaviour
             triangles.Add((i * 2) + 3);
             triangles.Add((i * 2) + 0);
 
-            if (i < points.Count - 2)
+            // At sharp turns over 100° the second triangle's winding is swapped, so that quad still
+            // faces the camera. The last segment has no turn and gets the plain second triangle.
+            if (i < points.Count - 2 && Vector2.Angle(points[i + 1] - points[i], points[i + 2] - points[i + 1]) > 100)
             {
-                // At sharp turns over 100° the second triangle's winding is swapped, so that quad
-                // still faces the camera.
-                if (Vector2.Angle(points[i + 1] - points[i], points[i + 2] - points[i + 1]) > 100)
-                {
-                    triangles.Add((i * 2) + 0);
-                    triangles.Add((i * 2) + 2);
-                    triangles.Add((i * 2) + 3);
-                }
-                else
-                {
-                    triangles.Add((i * 2) + 0);
-                    triangles.Add((i * 2) + 3);
-                    triangles.Add((i * 2) + 2);
-                }
+                triangles.Add((i * 2) + 0);
+                triangles.Add((i * 2) + 2);
+                triangles.Add((i * 2) + 3);
+            }
+            else
+            {
+                triangles.Add((i * 2) + 0);
+                triangles.Add((i * 2) + 3);
+                triangles.Add((i * 2) + 2);
             }
         }
 

@@ -128,8 +128,8 @@ public static class Scenes
         }
     }
 
-    /// <summary>Levels 1 and 4: carrots in a row below the character; 2 and 5: a corridor with a chilli and
-    /// a carrot box; 3 and 6: a bounce ball, a redirectioner, a bush, a bomb and a hole.</summary>
+    /// <summary>Levels 1 and 4: carrots in a row below the character; 2 and 5: a lane with a chilli and a
+    /// carrot box; 3 and 6: a bounce ball, a redirectioner, a bush, a bomb and a hole.</summary>
     public static void Level(int n)
     {
         int layout = (n - 1) % 3;
@@ -207,6 +207,7 @@ public static class Scenes
         strip.points = new List<Vector2> { new Vector2(-3, -7.5f), new Vector2(-1, -7), new Vector2(1, -7.5f), new Vector2(3, -7) };
 
         var carrot = Pickup("Carrot", prefabs, 0, 0, Collectible.GoalType.Carrot);
+        carrot.GetComponent<Collectible>().jump = new AnimationCurve(new Keyframe(0, 0), new Keyframe(0.5f, 1), new Keyframe(1, 0));
         if (layout == 0)
         {
             foreach (var y in new[] { 2f, 0.5f, -1f }) Pickup("Carrot", surface.transform, 0, y, Collectible.GoalType.Carrot);
@@ -216,15 +217,14 @@ public static class Scenes
         }
         else if (layout == 1)
         {
-            Wall("Corridor", surface.transform, -1.05f, 0, 1.2f, 12);
-            Wall("Corridor", surface.transform, 1.05f, 0, 1.2f, 12);
+            // A lane: thrown carrots land on the character's way.
+            manager.playableArea = new Rect(-0.35f, -6, 0.7f, 12);
             Pickup("Chilli", surface.transform, 0, 3, Collectible.GoalType.Chilli);
             var box = Wall("Carrot Box", surface.transform, 0, -3, 0.9f, 0.9f).gameObject.AddComponent<Collectible>();
             box.type = Collectible.GoalType.CarrotBox;
             box.carrotCount = 3;
             box.explosionRadius = 1.5f;
             box.jumpSpeed = 4;
-            box.jump = new AnimationCurve(new Keyframe(0, 0), new Keyframe(0.5f, 1), new Keyframe(1, 0));
             box.carrotPrefab = carrot;
             manager.maxLevelCarrots = 3;
             if (n == 2) AddTutorial(canvas, Tutorial.TutorialType.Win, 2);

@@ -1,6 +1,7 @@
 // Stand-in for Unity's 2D physics (written for this project, not Unity's code): boxes and bodies with
 // no solver. A body's MovePosition is applied in the physics step unless the new place overlaps a
-// solid collider of another body; pairs that begin to touch get OnTriggerEnter2D or OnCollisionEnter2D.
+// solid collider of another body deeper than before; pairs that begin to touch get OnTriggerEnter2D
+// or OnCollisionEnter2D.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -79,7 +80,7 @@ namespace UnityEngine
                 {
                     var moved = new Bounds(box[a].center + move, box[a].size);
                     foreach (var b in colliders.Where(c => !c.isTrigger && bodyOf[c] != body))
-                        if (Overlap(moved, box[b]) && !Overlap(box[a], box[b]))
+                        if (Overlap(moved, box[b]) && Depth(moved, box[b]) > Depth(box[a], box[b]))
                         {
                             blocked[(a, b)] = Normal(moved, box[b]);
                             free = false;
@@ -128,6 +129,10 @@ namespace UnityEngine
 
         static bool Overlap(Bounds a, Bounds b) =>
             a.min.x < b.max.x && b.min.x < a.max.x && a.min.y < b.max.y && b.min.y < a.max.y;
+
+        /// <summary>How far a reaches into b along the axis of least overlap; 0 apart.</summary>
+        static float Depth(Bounds a, Bounds b) => !Overlap(a, b) ? 0 :
+            Mathf.Min(Mathf.Min(a.max.x, b.max.x) - Mathf.Max(a.min.x, b.min.x), Mathf.Min(a.max.y, b.max.y) - Mathf.Max(a.min.y, b.min.y));
 
         /// <summary>The unit axis of least overlap, pointing from b towards a.</summary>
         static Vector2 Normal(Bounds a, Bounds b)

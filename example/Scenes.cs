@@ -128,8 +128,8 @@ public static class Scenes
         }
     }
 
-    /// <summary>Levels 1 and 4: carrots in a row below the character; 2 and 5: a lane with a chilli and a
-    /// carrot box; 3 and 6: a bounce ball, a redirectioner, a bush, a bomb and a hole.</summary>
+    /// <summary>Levels 1 and 4: carrots in a row below the character; 2 and 5: a carrot box in a lane;
+    /// 3 and 6: a bounce ball, a redirectioner, a bush, a chilli, a bomb and a hole.</summary>
     public static void Level(int n)
     {
         int layout = (n - 1) % 3;
@@ -219,7 +219,6 @@ public static class Scenes
         {
             // A lane: thrown carrots land on the character's way.
             manager.playableArea = new Rect(-0.35f, -6, 0.7f, 12);
-            Pickup("Chilli", surface.transform, 0, 3, Collectible.GoalType.Chilli);
             var box = Wall("Carrot Box", surface.transform, 0, -3, 0.9f, 0.9f).gameObject.AddComponent<Collectible>();
             box.type = Collectible.GoalType.CarrotBox;
             box.carrotCount = 3;
@@ -240,6 +239,7 @@ public static class Scenes
             Box(arrow, 0.6f, 0.6f, true);
             arrow.AddComponent<Redirectioners>().newDirection = new Vector2(0, -1);
             Bush(surface.transform, prefabs, 2.5f, -4);
+            Pickup("Chilli", surface.transform, 2, -2, Collectible.GoalType.Chilli);
             Bomb(surface.transform, 0, -4);
             Pickup("Hole", surface.transform, 0, 3, Collectible.GoalType.Hole);
             Pickup("Carrot", surface.transform, -3, 5, Collectible.GoalType.Carrot);

@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -61,5 +60,5 @@ public abstract class GameTest : IDisposable
     protected static T Find<T>(string name) where T : Component =>
         UnityEngine.Object.FindObjectsOfType<T>().First(c => c.name == name);
 
-    protected static int Count(string text, string pattern) => Regex.Matches(text, pattern).Count;
+    protected static int Count(string text, string part) => (text.Length - text.Replace(part, "").Length) / part.Length;
 }

@@ -144,9 +144,11 @@ public class PlayTests : GameTest
         Assert.Contains("FB event Level 1 Completed {fb_description: level won, fb_level: 1,", All);
         Assert.Contains("AppsFlyer event fb_mobile_level_achieved", All);
         Assert.Contains("Levels Won This Session: 1", All);
-        Assert.Contains("image Level 2: level 2", Do("click Menu", "look"));
+        LevelManager.allMoney = 8;
         Engine.Quit();
-        Assert.Contains("allMoney\tint\t1", File.ReadAllText("PlayerPrefs.txt"));
+        Assert.Contains("allMoney\tint\t8", File.ReadAllText("PlayerPrefs.txt"));
+        Program.Start();
+        Assert.Contains("image Level 2: level 2", Do("look"));
     }
 
     [Fact]

@@ -111,11 +111,9 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         public List<(string trigger, float time, string method)> events = new List<(string, float, string)>();
-        public List<string> triggered = new List<string>();
 
         public void SetTrigger(string name)
         {
-            triggered.Add(name);
             foreach (var e in events.Where(e => e.trigger == name))
                 Engine.After(this, e.time, () => gameObject.SendMessage(e.method));
         }

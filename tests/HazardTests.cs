@@ -59,7 +59,11 @@ public class HazardTests : GameTest
         Stroke(0, -6.8f, 0.2f, -6.8f);
         Assert.True(Until(() => AvatarController.frozen, 3));
         var sizes = new List<float>();
-        for (int i = 0; i < 10; i++) sizes.Add(Do("wait 0.02") == "" ? Camera.main.orthographicSize : 0);
+        for (int i = 0; i < 10; i++)
+        {
+            Do("wait 0.02");
+            sizes.Add(Camera.main.orthographicSize);
+        }
         Assert.True(sizes.Min() < 7);
         Do("wait 0.4");
         Assert.True(AvatarController.dead);

@@ -89,9 +89,9 @@ namespace UnityEngine
         }
 
         /// <summary>Calls the method on every script of this object.</summary>
-        public void SendMessage(string method)
+        public void SendMessage(string method, object value = null)
         {
-            foreach (var b in components.OfType<MonoBehaviour>().ToList()) Engine.Call(b, method);
+            foreach (var b in components.OfType<MonoBehaviour>().ToList()) Engine.Call(b, method, value);
         }
     }
 

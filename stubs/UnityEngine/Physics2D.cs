@@ -122,23 +122,28 @@ namespace UnityEngine
 
         static void Tell(Collider2D c, string message, object arg)
         {
-            if (c == null || !c.gameObject.activeInHierarchy) return;
-            foreach (var b in c.GetComponents<MonoBehaviour>()) Engine.Call(b, message, arg);
+            if (c != null && c.gameObject.activeInHierarchy) c.gameObject.SendMessage(message, arg);
         }
 
         static bool Overlap(Bounds a, Bounds b) =>
             a.min.x < b.max.x && b.min.x < a.max.x && a.min.y < b.max.y && b.min.y < a.max.y;
 
+        /// <summary>How far the boxes reach into each other along x and along y.</summary>
+        static Vector2 Overlaps(Bounds a, Bounds b) =>
+            new Vector2(Mathf.Min(a.max.x, b.max.x) - Mathf.Max(a.min.x, b.min.x), Mathf.Min(a.max.y, b.max.y) - Mathf.Max(a.min.y, b.min.y));
+
         /// <summary>How far a reaches into b along the axis of least overlap; 0 apart.</summary>
-        static float Depth(Bounds a, Bounds b) => !Overlap(a, b) ? 0 :
-            Mathf.Min(Mathf.Min(a.max.x, b.max.x) - Mathf.Max(a.min.x, b.min.x), Mathf.Min(a.max.y, b.max.y) - Mathf.Max(a.min.y, b.min.y));
+        static float Depth(Bounds a, Bounds b)
+        {
+            var o = Overlaps(a, b);
+            return Overlap(a, b) ? Mathf.Min(o.x, o.y) : 0;
+        }
 
         /// <summary>The unit axis of least overlap, pointing from b towards a.</summary>
         static Vector2 Normal(Bounds a, Bounds b)
         {
-            float ox = Mathf.Min(a.max.x, b.max.x) - Mathf.Max(a.min.x, b.min.x);
-            float oy = Mathf.Min(a.max.y, b.max.y) - Mathf.Max(a.min.y, b.min.y);
-            return ox < oy ? new Vector2(a.center.x < b.center.x ? -1 : 1, 0) : new Vector2(0, a.center.y < b.center.y ? -1 : 1);
+            var o = Overlaps(a, b);
+            return o.x < o.y ? new Vector2(a.center.x < b.center.x ? -1 : 1, 0) : new Vector2(0, a.center.y < b.center.y ? -1 : 1);
         }
     }
 }

@@ -120,7 +120,8 @@ public static class Program
     }
 
     /// <summary>The screen as text: the scene, each visible sprite back to front and each visible image
-    /// with its pixel position, each text, the GUI.</summary>
+    /// with its pixel position, each line with its points, each mesh with its triangles, each text,
+    /// the GUI.</summary>
     static void Look()
     {
         var scene = SceneManager.GetActiveScene();
@@ -132,6 +133,10 @@ public static class Program
             Console.WriteLine("sprite " + s.name + ": " + s.sprite.name + " at " + Pixel(s.transform.position) + " order " + s.sortingOrder);
         foreach (var i in UnityEngine.Object.FindObjectsOfType<Image>().Where(i => i.enabled && i.sprite != null && i.color.a > 0.01f))
             Console.WriteLine("image " + i.name + ": " + i.sprite.name + " at " + Pixel(i.transform.position));
+        foreach (var l in UnityEngine.Object.FindObjectsOfType<LineRenderer>().Where(l => l.enabled && l.positionCount > 0))
+            Console.WriteLine("line " + l.name + ": " + l.positionCount + " points from " + Pixel(l.GetPosition(0)) + " to " + Pixel(l.GetPosition(l.positionCount - 1)));
+        foreach (var m in UnityEngine.Object.FindObjectsOfType<MeshFilter>().Where(m => m.mesh.triangles.Length > 0))
+            Console.WriteLine("mesh " + m.name + ": " + m.mesh.triangles.Length / 3 + " triangles");
         foreach (var t in UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.enabled && t.text != ""))
             Console.WriteLine("text " + t.name + ": \"" + t.text + "\"");
         foreach (var g in GUILayout.shown)

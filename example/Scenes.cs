@@ -10,7 +10,7 @@ using UnityEngine.UI;
 
 public static class Scenes
 {
-    public const int LevelCount = 6;
+    public const int LevelCount = 12;
     const float Size = 8;
 
     static GameObject Obj(string name, Transform parent = null, float x = 0, float y = 0)
@@ -128,8 +128,9 @@ public static class Scenes
         }
     }
 
-    /// <summary>Levels 1 and 4: carrots in a row below the character; 2 and 5: a carrot box in a lane;
-    /// 3 and 6: a bounce ball, a redirectioner, a bush, a chilli, a bomb and a hole.</summary>
+    /// <summary>Levels 1, 4, 7 and 10: carrots in a row below the character; 2, 5, 8 and 11: a carrot
+    /// box in a lane; 3, 6, 9 and 12: a bounce ball, a redirectioner, a bush, a chilli, a bomb and a
+    /// hole. Levels 1 to 6 are world 1, 7 to 12 world 2.</summary>
     public static void Level(int n)
     {
         int layout = (n - 1) % 3;
@@ -168,7 +169,7 @@ public static class Scenes
         var canvas = Canvas();
         var manager = Obj("LevelManager").AddComponent<LevelManager>();
         manager.levelID = n;
-        manager.worldID = 1;
+        manager.worldID = (n - 1) / 6 + 1;
         manager.levels = new List<GameObject> { surface, below };
         manager.playableArea = new Rect(-4, -6, 8, 12);
         manager.drawableArea = new Rect(-4.5f, -7, 9, 14);

@@ -7,7 +7,9 @@ public class BackdropTests : GameTest
     [Fact]
     public void J14_camera_sky_clouds_countdown_and_custom_line()
     {
-        Assert.Contains("text CountDown: \"00:15\"", Do("load 4", "look"));
+        var shown = Do("load 4", "look");
+        Assert.Contains("text CountDown: \"00:15\"", shown);
+        Assert.Contains("mesh Custom Line: 6 triangles", shown);
         var sky = Find<SkyManager>("Sky");
         Vector2 from = sky.transform.position;
         var colour = sky.GetComponent<SpriteRenderer>().color;

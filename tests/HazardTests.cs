@@ -19,10 +19,12 @@ public class HazardTests : GameTest
         Assert.Equal(-0.32f, Position.y - y, 2);
         Assert.True(Until(() => Object.FindObjectsOfType<FootStep>().Any(s => s.fire), 1));
         Assert.All(fire.lines, l => Assert.True(l.positionCount > 0));
+        Assert.Contains("line Flame: ", Do("look"));
 
         Assert.True(Until(() => AvatarController.boostTime <= 0, 5));
         Do("wait 0.02");
         Assert.True(fire == null);
+        Assert.DoesNotContain("line Flame", Do("look"));
         var before = new HashSet<FootStep>(Object.FindObjectsOfType<FootStep>());
         Do("wait 1");
         var after = Object.FindObjectsOfType<FootStep>().Where(s => !before.Contains(s)).ToList();

@@ -53,11 +53,24 @@ public class MenuTests : GameTest
 
         Do("click Previous", "click Previous");
         Assert.Equal(Scenes.LevelCount, Scene);
-        Assert.Contains("text Number: \"#6\"", Do("look"));
+        shown = Do("look");
+        Assert.Contains("text Number: \"#6\"", shown);
+        Assert.Contains("text Title: \"Level 12\"", shown);
         Do("click Next");
         Assert.Equal(1, Scene);
         Do("click Menu");
         Assert.Equal(0, Scene);
+    }
+
+    [Fact]
+    public void The_second_world_plays_its_levels_numbered_from_1()
+    {
+        File.WriteAllText("PlayerPrefs.txt", "levelsUnlocked\tint\t7\n");
+        Program.Start();
+        var shown = Do("click World 2", "click Level 7", "look");
+        Assert.Equal(7, Scene);
+        Assert.Contains("text Number: \"#1\"", shown);
+        Assert.Contains("text Title: \"Level 07\"", shown);
     }
 
     [Fact]

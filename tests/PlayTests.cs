@@ -26,6 +26,7 @@ public class PlayTests : GameTest
         Assert.True(wall.topSprite.color.a < 0.9f);
         Do("up", "wait 0.3");
         Assert.True(wall.topSprite.color.a > 0.9f);
+        Assert.Matches(@"line Line\(Clone\): \d+ points from \(420, 480\) to \(660, 480\)", Do("look"));
 
         // The tutorial is over: the whole drawable area draws, and a new stroke kills the old line.
         Do("down " + At(3, 5), "move " + At(3, 6.8f));
@@ -37,6 +38,9 @@ public class PlayTests : GameTest
         Do("move " + At(3.5f, 7.9f), "up");
         Assert.Equal(points, second.GetComponent<LineRenderer>().positionCount);
         Assert.True(first == null);
+        var shown = Do("look");
+        Assert.Equal(1, Count(shown, "line Line(Clone)"));
+        Assert.Contains("points from (900, 1560)", shown);
     }
 
     [Fact]

@@ -86,7 +86,7 @@ public class CustomLine : MonoBehaviour
         mesh.triangles = triangles.ToArray();
         mesh.uv = uv.ToArray();
 
-        meshFilter.mesh.Clear();
+        Destroy(meshFilter.mesh);
         meshFilter.mesh = mesh;
     }
 }

@@ -44,6 +44,7 @@ public class BackdropTests : GameTest
         Assert.Equal(3 * 6, mesh.triangles.Length);
         strip.points = new[] { new Vector2(0, 0), new Vector2(1, 0), new Vector2(0, 0.2f) }.ToList();
         Do("wait 0.02");
+        Assert.True(mesh == null);
         mesh = strip.GetComponent<MeshFilter>().mesh;
         Assert.Equal(new[] { 1, 3, 0, 0, 2, 3, 3, 5, 2, 2, 5, 4 }, mesh.triangles);
     }

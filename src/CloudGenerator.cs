@@ -45,13 +45,13 @@ public class CloudGenerator : MonoBehaviour
 
     void Update()
     {
-        // KillCloud removes from the list while it is being iterated, so the element after a
-        // removed cloud is skipped until the next frame.
+        // KillCloud removes from the list while it is being iterated, so the index steps back.
         for(int i = 0; i < clouds.Count; i++)
         {
             if (clouds[i].transform.position.y > maxY)
             {
                 KillCloud(clouds[i]);
+                i--;
                 continue;
             }
 

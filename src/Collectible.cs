@@ -220,7 +220,7 @@ public class Collectible : MonoBehaviour
         {
             yield return new WaitForEndOfFrame();
 
-            float progression = (i * 1f) / ((frameCount - 1) * 1f);
+            float progression = (i * 1f) / (Mathf.Max(frameCount - 1, 1) * 1f);
 
             transform.localScale = Vector3.one * (scale + 0.2f * Mathf.Sin(progression * Mathf.PI * 3f / 2f));
         }
@@ -286,7 +286,7 @@ public class Collectible : MonoBehaviour
         {
             yield return new WaitForEndOfFrame();
 
-            float progression = (i * 1f) / ((frameCount - 1) * 1f);
+            float progression = (i * 1f) / (Mathf.Max(frameCount - 1, 1) * 1f);
 
             transform.position = Vector2.Lerp(originObj, finalObj, progression) + new Vector2(0 , jump.Evaluate(Mathf.Clamp(progression, 0, 1)) * height);
             sortingOrder.anchor.transform.position = Vector2.Lerp(originAnchor, finalAnchor, progression);

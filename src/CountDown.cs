@@ -15,7 +15,7 @@ public class CountDown : MonoBehaviour
 
     void Update()
     {
-        timer -= Time.deltaTime;
+        timer = Mathf.Max(0, timer - Time.deltaTime);
 
         // Shows whole seconds only. For example, 14.6 is shown as 00:15.
         text.text = "00:" + timer.ToString("00");

@@ -195,7 +195,7 @@ public class AvatarController : MonoBehaviour
         // again.
         if(idleTimeXY > 0.1f)
         {
-            direction += new Vector2((float)Random.Range(-1f, 1f), (float)Random.Range(-1f, 1f)) * 0.05f;
+            direction += new Vector2(Random.Range(-1f, 1f), Random.Range(-1f, 1f)) * 0.05f;
             direction = direction.normalized;
             direction *= -1f;
 

@@ -27,7 +27,7 @@ public class CloudGenerator : MonoBehaviour
     void KillCloud(GameObject cloud)
     {
         clouds.Remove(cloud);
-        Destroy(cloud.gameObject);
+        Destroy(cloud);
     }
 
     void SpawnCloud()

@@ -114,7 +114,7 @@ public class LevelManager : MonoBehaviour
     {
         // If maxLevelCarrots is 0, the float division returns NaN or infinity rather than
         // throwing.
-        return (float)currentCarrots / (float)instance.maxLevelCarrots;
+        return (float)currentCarrots / instance.maxLevelCarrots;
     }
 
     public static bool IsInPlayableArea(Vector2 v)

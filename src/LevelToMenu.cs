@@ -9,14 +9,12 @@ public class LevelToMenu : MonoBehaviour
 
     void Start()
     {
-        int p = 0;
         // Numbers levels 1 to 6 within each group of six: build index 7 shows #1.
-        p = (SceneManager.GetActiveScene().buildIndex - 1) % 6;
+        int p = (SceneManager.GetActiveScene().buildIndex - 1) % 6;
         p++;
-        Text t = shadowCounter;
         string text = "#" + p;
         fillCounter.text = text;
-        t.text = text;
+        shadowCounter.text = text;
     }
 
     public void Click()

@@ -22,7 +22,7 @@ public class CustomLine : MonoBehaviour
 
         // The strip is rebuilt every frame from points. It needs at least two points, otherwise
         // normals is empty.
-        List<Vector3> verticles = new List<Vector3>();
+        List<Vector3> vertices = new List<Vector3>();
         List<Vector2> normals = new List<Vector2>();
 
         for (int i = 0; i < points.Count - 1; i++)
@@ -46,15 +46,15 @@ public class CustomLine : MonoBehaviour
             vert1 = points[i] + normals[i].normalized * width;
             vert2 = points[i] - normals[i].normalized * width;
 
-            verticles.Add(vert1);
-            verticles.Add(vert2);
+            vertices.Add(vert1);
+            vertices.Add(vert2);
         }
 
         Mesh mesh = new Mesh();
 
         List<Vector2> uv = new List<Vector2>();
 
-        foreach(Vector3 vert in verticles)
+        foreach(Vector3 vert in vertices)
         {
             uv.Add(new Vector2(1,1));
         }
@@ -82,7 +82,7 @@ public class CustomLine : MonoBehaviour
             }
         }
 
-        mesh.vertices = verticles.ToArray();
+        mesh.vertices = vertices.ToArray();
         mesh.triangles = triangles.ToArray();
         mesh.uv = uv.ToArray();
 

@@ -168,86 +168,86 @@ public class LevelGenerator : MonoBehaviour
                     groups.Add(LineGroup._0);
                     // A random pick can also return _0, so a paired slot may end up using the
                     // general cycle.
-                    LineGroup _temp = RandomEnumValue<LineGroup>();
-                    groups.Add(_temp);
-                    groups.Add(_temp);
-                    _temp = RandomEnumValue<LineGroup>();
-                    groups.Add(_temp);
-                    groups.Add(_temp);
+                    LineGroup randomGroup = RandomEnumValue<LineGroup>();
+                    groups.Add(randomGroup);
+                    groups.Add(randomGroup);
+                    randomGroup = RandomEnumValue<LineGroup>();
+                    groups.Add(randomGroup);
+                    groups.Add(randomGroup);
                     break;
                 case MapBone.B:
-                    _temp = RandomEnumValue<LineGroup>();
-                    groups.Add(_temp);
-                    groups.Add(_temp);
+                    randomGroup = RandomEnumValue<LineGroup>();
+                    groups.Add(randomGroup);
+                    groups.Add(randomGroup);
                     groups.Add(LineGroup._0);
-                    _temp = RandomEnumValue<LineGroup>();
-                    groups.Add(_temp);
-                    groups.Add(_temp);
+                    randomGroup = RandomEnumValue<LineGroup>();
+                    groups.Add(randomGroup);
+                    groups.Add(randomGroup);
                     break;
                 case MapBone.C:
-                    _temp = RandomEnumValue<LineGroup>();
-                    groups.Add(_temp);
-                    groups.Add(_temp);
-                    _temp = RandomEnumValue<LineGroup>();
-                    groups.Add(_temp);
-                    groups.Add(_temp);
+                    randomGroup = RandomEnumValue<LineGroup>();
+                    groups.Add(randomGroup);
+                    groups.Add(randomGroup);
+                    randomGroup = RandomEnumValue<LineGroup>();
+                    groups.Add(randomGroup);
+                    groups.Add(randomGroup);
                     groups.Add(LineGroup._0);
                     break;
                 case MapBone.D:
                     groups.Add(LineGroup._0);
                     groups.Add(LineGroup._0);
                     groups.Add(LineGroup._0);
-                    _temp = RandomEnumValue<LineGroup>();
-                    groups.Add(_temp);
-                    groups.Add(_temp);
+                    randomGroup = RandomEnumValue<LineGroup>();
+                    groups.Add(randomGroup);
+                    groups.Add(randomGroup);
                     break;
                 case MapBone.E:
                     groups.Add(LineGroup._0);
                     groups.Add(LineGroup._0);
-                    _temp = RandomEnumValue<LineGroup>();
-                    groups.Add(_temp);
-                    groups.Add(_temp);
+                    randomGroup = RandomEnumValue<LineGroup>();
+                    groups.Add(randomGroup);
+                    groups.Add(randomGroup);
                     groups.Add(LineGroup._0);
                     break;
                 case MapBone.F:
                     groups.Add(LineGroup._0);
-                    _temp = RandomEnumValue<LineGroup>();
-                    groups.Add(_temp);
-                    groups.Add(_temp);
+                    randomGroup = RandomEnumValue<LineGroup>();
+                    groups.Add(randomGroup);
+                    groups.Add(randomGroup);
                     groups.Add(LineGroup._0);
                     groups.Add(LineGroup._0);
                     break;
                 case MapBone.G:
-                    _temp = RandomEnumValue<LineGroup>();
-                    groups.Add(_temp);
-                    groups.Add(_temp);
+                    randomGroup = RandomEnumValue<LineGroup>();
+                    groups.Add(randomGroup);
+                    groups.Add(randomGroup);
                     groups.Add(LineGroup._0);
                     groups.Add(LineGroup._0);
                     groups.Add(LineGroup._0);
                     break;
                 case MapBone.H:
-                    _temp = RandomEnumValue<LineGroup>();
-                    groups.Add(_temp);
-                    groups.Add(_temp);
-                    groups.Add(_temp);
+                    randomGroup = RandomEnumValue<LineGroup>();
+                    groups.Add(randomGroup);
+                    groups.Add(randomGroup);
+                    groups.Add(randomGroup);
                     groups.Add(LineGroup._0);
                     groups.Add(LineGroup._0);
                     break;
                 case MapBone.I:
                     groups.Add(LineGroup._0);
-                    _temp = RandomEnumValue<LineGroup>();
-                    groups.Add(_temp);
-                    groups.Add(_temp);
-                    groups.Add(_temp);
+                    randomGroup = RandomEnumValue<LineGroup>();
+                    groups.Add(randomGroup);
+                    groups.Add(randomGroup);
+                    groups.Add(randomGroup);
                     groups.Add(LineGroup._0);
                     break;
                 case MapBone.J:
                     groups.Add(LineGroup._0);
                     groups.Add(LineGroup._0);
-                    _temp = RandomEnumValue<LineGroup>();
-                    groups.Add(_temp);
-                    groups.Add(_temp);
-                    groups.Add(_temp);
+                    randomGroup = RandomEnumValue<LineGroup>();
+                    groups.Add(randomGroup);
+                    groups.Add(randomGroup);
+                    groups.Add(randomGroup);
                     break;
             }
 

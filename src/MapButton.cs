@@ -10,24 +10,24 @@ public class MapButton : MonoBehaviour
     }
 
     public Type HUDtype = Type.Next;
-    Text text1;
-    Text text2;
+    Text text;
+    Text childText;
 
     private void Start()
     {
-        text1 = GetComponent<Text>();
-        text2 = text1.transform.GetChild(0).GetComponent<Text>();
+        text = GetComponent<Text>();
+        childText = text.transform.GetChild(0).GetComponent<Text>();
 
         // The build index, zero-padded, so index 2 reads "Level 02".
         if (HUDtype == Type.Next)
-            text1.text = "Next";
+            text.text = "Next";
         else if (HUDtype == Type.Previous)
-            text1.text = "Previous";
+            text.text = "Previous";
         else if (HUDtype == Type.Title)
-            text1.text = "Level " + SceneManager.GetActiveScene().buildIndex.ToString("00");
+            text.text = "Level " + SceneManager.GetActiveScene().buildIndex.ToString("00");
 
         // The child text copies the parent text.
-        text2.text = text1.text;
+        childText.text = text.text;
     }
 
     public void LoadLevel()

@@ -272,7 +272,7 @@ public class AvatarController : MonoBehaviour
             particleShooter.Shoot(angle);
         }
 
-        //Bounce bounceBall
+        // Bounce ball
         if(collision.gameObject.tag == "bounce")
         {
             direction = Vector2.Reflect(direction, collision.contacts[0].normal);
@@ -280,7 +280,7 @@ public class AvatarController : MonoBehaviour
             Bounce(0.15f);
         }
 
-        //Line lines
+        // Drawn line
         if(collision.gameObject.tag == "line")
         {
             // The line is removed from DrawLine.allLines before being killed, so the list never

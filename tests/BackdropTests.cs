@@ -5,7 +5,7 @@ using Xunit;
 public class BackdropTests : GameTest
 {
     [Fact]
-    public void J14_camera_sky_clouds_countdown_and_custom_line()
+    public void Camera_sky_clouds_countdown_and_custom_line()
     {
         var shown = Do("load 4", "look");
         Assert.Contains("text CountDown: \"00:15\"", shown);

@@ -8,7 +8,7 @@ public class HazardTests : GameTest
     static Vector2 Position => AvatarController.GetPosition();
 
     [Fact]
-    public void J6_a_chilli_gives_five_seconds_of_double_speed_with_a_fire_trail_and_fire_steps()
+    public void A_chilli_gives_five_seconds_of_double_speed_with_a_fire_trail_and_fire_steps()
     {
         Do("load 3");
         Stroke(-4.2f, 0, -4.2f, 0.3f);
@@ -33,7 +33,7 @@ public class HazardTests : GameTest
     }
 
     [Fact]
-    public void J7_a_carrot_box_throws_its_carrots_onto_free_places_to_be_collected()
+    public void A_carrot_box_throws_its_carrots_onto_free_places_to_be_collected()
     {
         Do("load 2", "tap " + At(3, 3));
         var box = Find<Collectible>("Carrot Box");
@@ -54,7 +54,7 @@ public class HazardTests : GameTest
     }
 
     [Fact]
-    public void J8_a_bomb_kills_the_character_wobbles_the_camera_and_reloads_the_level_as_a_loss()
+    public void A_bomb_kills_the_character_wobbles_the_camera_and_reloads_the_level_as_a_loss()
     {
         Do("load 3");
         var bomb = Find<Collectible>("Bomb").transform;
@@ -82,7 +82,7 @@ public class HazardTests : GameTest
     }
 
     [Fact]
-    public void J9_a_hole_takes_the_character_below_and_back_up_after_15_seconds()
+    public void A_hole_takes_the_character_below_and_back_up_after_15_seconds()
     {
         Do("load 3");
         var hole = Find<Collectible>("Hole").gameObject;

@@ -8,7 +8,7 @@ using Xunit;
 public class MenuTests : GameTest
 {
     [Fact]
-    public void J1_menu_opens_worlds_and_loads_only_unlocked_levels()
+    public void Menu_opens_worlds_and_loads_only_unlocked_levels()
     {
         var shown = Do("look");
         Assert.Equal(1, PlayerPrefs.GetInt("levelsUnlocked"));
@@ -38,7 +38,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void J10_level_hud_names_the_level_and_wraps_over_the_levels()
+    public void Level_hud_names_the_level_and_wraps_over_the_levels()
     {
         var shown = Do("click Level 1", "look");
         Assert.Contains("text Number: \"#1\"", shown);
@@ -74,7 +74,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void J12_one_analytics_manager_counts_sessions_and_play_time_across_runs()
+    public void One_analytics_manager_counts_sessions_and_play_time_across_runs()
     {
         Assert.Contains("FB event fb_mobile_activate_app {fb_description: app started, fb_level: 0,", All);
         Assert.Contains("AppsFlyer event fb_mobile_activate_app {Description: app started, Level: 0,", All);
@@ -97,7 +97,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void J13_music_starts_once_and_plays_across_scene_loads()
+    public void Music_starts_once_and_plays_across_scene_loads()
     {
         var music = AudioManager.instance.music;
         Do("click Level 1", "click Menu", "click Level 1", "click Menu");

@@ -8,7 +8,7 @@ public class PlayTests : GameTest
     static AvatarController Avatar => Find<AvatarController>("Avatar");
 
     [Fact]
-    public void J2_strokes_in_the_drawable_area_draw_lines_that_wake_the_character()
+    public void Strokes_in_the_drawable_area_draw_lines_that_wake_the_character()
     {
         Do("load 1");
         var wall = Find<LevelElement>("Wall");
@@ -54,7 +54,7 @@ public class PlayTests : GameTest
     }
 
     [Fact]
-    public void J3_walking_bouncing_turning_trailing_and_falling_asleep()
+    public void Walking_bouncing_turning_trailing_and_falling_asleep()
     {
         Do("load 3");
         Stroke(-4.2f, 0, -4.2f, 0.3f);
@@ -118,7 +118,7 @@ public class PlayTests : GameTest
     }
 
     [Fact]
-    public void J4_pickups_fly_to_their_hud_and_count_a_third_of_a_second_later()
+    public void Pickups_fly_to_their_hud_and_count_a_third_of_a_second_later()
     {
         File.WriteAllText("PlayerPrefs.txt", "allMoney\tint\t6\n");
         Program.Start();
@@ -138,7 +138,7 @@ public class PlayTests : GameTest
     }
 
     [Fact]
-    public void J5_the_last_carrot_unlocks_and_loads_the_next_level_and_banks_the_coins()
+    public void The_last_carrot_unlocks_and_loads_the_next_level_and_banks_the_coins()
     {
         Do("load 1");
         Stroke(0, -4, 0.5f, -4);
@@ -167,7 +167,7 @@ public class PlayTests : GameTest
     }
 
     [Fact]
-    public void J11_tutorials_close_and_log_their_completion_once()
+    public void Tutorials_close_and_log_their_completion_once()
     {
         Do("load 1", "wait 0.5");
         var line = Find<Tutorial>("Line Tutorial");

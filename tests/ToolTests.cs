@@ -6,7 +6,7 @@ using Xunit;
 public class ToolTests : GameTest
 {
     [Fact]
-    public void J15_two_layers_of_tiles_cover_every_cell_once_and_a_key_makes_a_new_map()
+    public void Two_layers_of_tiles_cover_every_cell_once_and_a_key_makes_a_new_map()
     {
         var shown = Do("load tiles", "look");
         foreach (var (layer, order) in new[] { ("Layer 1", -3), ("Layer 2", -2) })
@@ -31,7 +31,7 @@ public class ToolTests : GameTest
     }
 
     [Fact]
-    public void J16_facebook_menus_log_an_app_event_and_ask_for_a_token_refresh()
+    public void Facebook_menus_log_an_app_event_and_ask_for_a_token_refresh()
     {
         var log = Do("load facebook", "click Log FB App Event");
         Assert.Contains("FB event fb_mobile_achievement_unlocked {fb_description: Clicked 'Log AppEvent' button}", log);

@@ -247,7 +247,8 @@ public class Collectible : MonoBehaviour
             }
 
             // Flight time and arc height both use the point's distance from the box.
-            carrot.Jump(point, Vector2.Distance(transform.position, point) / jumpSpeed, Vector2.Distance(transform.position, point));
+            float distance = Vector2.Distance(transform.position, point);
+            carrot.Jump(point, distance / jumpSpeed, distance);
         }
 
     }
